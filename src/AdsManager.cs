@@ -28,8 +28,8 @@ public class AdsManager : MonoBehaviour
     public bool startAppReturnAd = true;
     public const string placementID = "rewardedVideo";
 
-    StartAppWrapper.AdEventListener adEventListener;
-    StartAppWrapper.VideoListener videoListener;
+    StartAppWrapper.AdEventListener adEventListener = new AdEventListenerImplementation();
+    StartAppWrapper.VideoListener videoListener = new VideoListenerImplementation();
     public bool startAppAdStatus = false;
     
     public static AdsManager instance;
@@ -73,6 +73,7 @@ public class AdsManager : MonoBehaviour
         requestInterstitial();
         requestChartboost();
         requestHeyzap();
+        initstartApp();
 
         // Must run after requestHeyzap so the incentivized display listener is attached to a
         // started SDK.
@@ -81,9 +82,7 @@ public class AdsManager : MonoBehaviour
 
     public void requestUnity()
     {
-        // Initialization uses a literal ID here, while the re-initialize calls after each show use
-        // the UnityGameID field.
-        Advertisement.Initialize("YOUR_UNITY_GAME_ID", false);
+        Advertisement.Initialize(UnityGameID, false);
     }
 
     public void requestBanner()
@@ -96,12 +95,10 @@ public class AdsManager : MonoBehaviour
         GoogleMobileAdsDemoScript.instance.RequestInterstitial();
     }
 
-    /// <summary>
-    /// Nothing in this class calls this, so StartApp ads load only if other code calls it.
-    /// </summary>
     public void initstartApp()
     {
         StartAppWrapper.init();
+        StartAppWrapper.setVideoListener(videoListener);
         StartAppWrapper.loadAd();        
     }
 
@@ -113,7 +110,7 @@ public class AdsManager : MonoBehaviour
 
     public void requestHeyzap()
     {
-        HeyzapAds.Start("YOUR_HEYZAP_PUBLISHER_ID", HeyzapAds.FLAG_NO_OPTIONS);
+        HeyzapAds.Start(HeyzApPublisherID, HeyzapAds.FLAG_NO_OPTIONS);
         // Cache a video
         HZInterstitialAd.Fetch ();
         HZVideoAd.Fetch();
@@ -187,8 +184,7 @@ public class AdsManager : MonoBehaviour
             }
             else
             {
-                // Last resort. StartApp is shown without checking startAppAdStatus, and
-                // adEventListener is null unless assigned elsewhere.
+                // Last resort. StartApp is shown without checking startAppAdStatus.
                 StartAppWrapper.showAd();
                 StartAppWrapper.loadAd(StartAppWrapper.AdMode.AUTOMATIC, adEventListener);
             }
@@ -572,8 +568,8 @@ public class AdsManager : MonoBehaviour
             StartAppWrapper.showAd();
             StartAppWrapper.loadAd(StartAppWrapper.AdMode.REWARDED_VIDEO, adEventListener);
         }
-        // Pays immediately. If VideoListenerImplementation is registered, the completed video may
-        // pay again.
+        // Pays immediately, and the registered VideoListenerImplementation pays again when the
+        // video completes.
         adReward();
     }
 
@@ -687,8 +683,7 @@ public class VideoListenerImplementation : StartAppWrapper.VideoListener
 {
     public void onVideoCompleted()
     {
-        // Pays on each completed StartApp video, but only if this listener was registered
-        // somewhere.
+        // Pays on each completed StartApp video. AdsManager.initstartApp registers this listener.
         AdsManager.instance.adReward();
     }
 }

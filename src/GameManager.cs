@@ -189,7 +189,7 @@ public class GameManager : MonoBehaviour
         else if (PlayerPrefs.GetInt("Level Number", 1) == 2)
         {
             Levels[1].SetActive(true);
-            Player[0].transform.position = PlayerPostion[0].transform.position;
+            Player[0].transform.position = PlayerPostion[1].transform.position;
             DestinationPoints[1].SetActive(true);
             TimeLeft = 90;
         }
