@@ -50,7 +50,7 @@ namespace GoogleMobileAds.Api
 
     public class RewardBasedVideoAd
     {
-        public static RewardBasedVideoAd Instance { get; private set; } = new();
+        public static RewardBasedVideoAd Instance { get; } = new();
         public event EventHandler<Reward> OnAdRewarded;
         string adUnitId;
 
@@ -66,7 +66,11 @@ namespace GoogleMobileAds.Api
             OnAdRewarded?.Invoke(this, new Reward { Type = "coins", Amount = 1 });
         }
 
-        /// <summary>A fresh instance: nothing loaded and no listener, as on a fresh start.</summary>
-        public static void Reset() => Instance = new();
+        /// <summary>Nothing loaded and no listener, as on a fresh start.</summary>
+        public static void Reset()
+        {
+            Instance.adUnitId = null;
+            Instance.OnAdRewarded = null;
+        }
     }
 }
