@@ -15,7 +15,7 @@ public class GoogleMobileAdsDemoScript : MonoBehaviour
 
     private BannerView bannerView;
     private InterstitialAd interstitial;
-    private RewardBasedVideoAd rewardBasedVideo;
+    private RewardBasedVideoAd rewardBasedVideo = RewardBasedVideoAd.Instance;
 
     void Awake()
     {
@@ -26,7 +26,6 @@ public class GoogleMobileAdsDemoScript : MonoBehaviour
 
     void Start()
     {
-        rewardBasedVideo = RewardBasedVideoAd.Instance;
         rewardBasedVideo.OnAdRewarded += HandleRewardBasedVideoRewarded;
         RequestRewardBasedVideo();
     }
@@ -50,7 +49,7 @@ public class GoogleMobileAdsDemoScript : MonoBehaviour
 
     public bool isInterstitialLoaded()
     {
-        return interstitial != null && interstitial.IsLoaded();
+        return interstitial.IsLoaded();
     }
 
     public void ShowInterstitial()
@@ -65,7 +64,7 @@ public class GoogleMobileAdsDemoScript : MonoBehaviour
 
     public bool isRewardedVideoLoaded()
     {
-        return rewardBasedVideo != null && rewardBasedVideo.IsLoaded();
+        return rewardBasedVideo.IsLoaded();
     }
 
     public void ShowRewardBasedVideo()

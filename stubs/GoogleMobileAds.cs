@@ -13,7 +13,7 @@ namespace GoogleMobileAds.Api
         }
     }
 
-    public enum AdPosition { Top, Bottom }
+    public enum AdPosition { Bottom }
 
     public class BannerView
     {
@@ -44,8 +44,6 @@ namespace GoogleMobileAds.Api
 
     public class Reward : EventArgs
     {
-        public string Type;
-        public double Amount;
     }
 
     public class RewardBasedVideoAd
@@ -63,7 +61,7 @@ namespace GoogleMobileAds.Api
                 return;
             Console.WriteLine("Google Mobile Ads: shows reward-based video " + adUnitId);
             adUnitId = null;
-            OnAdRewarded?.Invoke(this, new Reward { Type = "coins", Amount = 1 });
+            OnAdRewarded?.Invoke(this, new Reward());
         }
 
         /// <summary>Nothing loaded and no listener, as on a fresh start.</summary>
