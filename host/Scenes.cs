@@ -37,9 +37,9 @@ public static class Scenes
         return made;
     }
 
-    static T Make<T>(string name, GameObject parent, bool active = true, string tag = "Untagged") where T : Component, new()
+    static T Make<T>(string name, GameObject parent, bool active = true, string tag = "Untagged", Vector3 at = default) where T : Component, new()
     {
-        return Make(name, parent, active, tag).AddComponent<T>();
+        return Make(name, parent, active, tag, at).AddComponent<T>();
     }
 
     static AudioSource Sound(string name, GameObject parent)
@@ -149,13 +149,11 @@ public static class Scenes
         patrol.Stop = 1;
         enemy.AddComponent<NavMeshAgent>();
         enemy.AddComponent<CollisionController>().explosion = explosion;
-        var marine = Make<RobotMovementController>("marine2", level).gameObject;
-        marine.transform.position = new Vector3(60, 0, 60);
+        var marine = Make<RobotMovementController>("marine2", level, at: new Vector3(60, 0, 60)).gameObject;
         marine.AddComponent<Animation>();
         marine.AddComponent<NavMeshAgent>();
         marine.AddComponent<CollisionController>().explosion = explosion;
-        var traffic = Make<CarMovement>("TrafficCar", level);
-        traffic.transform.position = new Vector3(-100, 0, 0);
+        var traffic = Make<CarMovement>("TrafficCar", level, at: new Vector3(-100, 0, 0));
         traffic.wayPoints = new[] { new Vector3(-100, 0, 0), new Vector3(-100, 0, 20), new Vector3(-80, 0, 20) }.Select((at, i) => Make("CarWaypoint" + (i + 1), level, at: at)).ToArray();
         traffic.Stop = 1;
         traffic.gameObject.AddComponent<NavMeshAgent>();
@@ -163,8 +161,7 @@ public static class Scenes
         var light = Make<Light>("Light", root);
         light.intensity = 2;
         light.gameObject.AddComponent<csLightIntancityControl>()._light = light;
-        var spawner = Make<csPrefebMake>("Spawner", root);
-        spawner.transform.position = new Vector3(0, 0, -50);
+        var spawner = Make<csPrefebMake>("Spawner", root, at: new Vector3(0, 0, -50));
         spawner.MakePrefeb = Make("Spark", prefabs).transform;
         spawner.DeadTime = 3;
     }
