@@ -299,7 +299,7 @@ namespace UnityEngine
             }
         }
 
-        /// <summary>A fresh engine: no objects, no coroutines, empty PlayerPrefs, time at 0.</summary>
+        /// <summary>A fresh engine: no objects, no coroutines, empty PlayerPrefs, no logged messages, time at 0.</summary>
         public static void Reset()
         {
             Object.Reset();
@@ -307,6 +307,7 @@ namespace UnityEngine
             Time.time = Time.frameCount = 0;
             Time.timeScale = 1;
             PlayerPrefs.DeleteAll();
+            Debug.Clear();
             Application.quitRequested = false;
             SceneManagement.SceneManager.Reset();
         }

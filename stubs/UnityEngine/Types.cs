@@ -64,6 +64,12 @@ namespace UnityEngine
             (lastFrame, thisFrame) = (thisFrame, lastFrame);
             thisFrame.Clear();
         }
+
+        internal static void Clear()
+        {
+            lastFrame.Clear();
+            thisFrame.Clear();
+        }
     }
 
     public enum KeyCode { Escape, Home }
