@@ -51,11 +51,16 @@ public class AdsManager : MonoBehaviour
 
     void OnEnable()
     {
-         // These handlers are added on every enable and never removed, so each extra enable adds
-         // another subscription, and a completed rewarded video then pays out once per
-         // subscription.
+         // Added on every enable and removed again in OnDisable, so a completed rewarded video
+         // pays once, even after a destroyed duplicate.
          Chartboost.didCompleteRewardedVideo += didCompleteRewardedVideo;
          Chartboost.didCloseRewardedVideo += didCloseRewardedVideo;        
+    }
+
+    void OnDisable()
+    {
+         Chartboost.didCompleteRewardedVideo -= didCompleteRewardedVideo;
+         Chartboost.didCloseRewardedVideo -= didCloseRewardedVideo;
     }
 
     void Start()
@@ -525,8 +530,7 @@ public class AdsManager : MonoBehaviour
     }
 
     /// <summary>
-    /// adReward runs here even when no ad was shown. When the ad finishes, HandleShowResult also
-    /// adds 300, so a finished view pays 600 in total.
+    /// The reward comes from HandleShowResult, only when the ad finishes.
     /// </summary>
     public void showUnityRewarded()
     {
@@ -535,7 +539,6 @@ public class AdsManager : MonoBehaviour
             Advertisement.Show(placementID, new ShowOptions { resultCallback = HandleShowResult });
             Advertisement.Initialize(UnityGameID, false);
         }
-        adReward();
     }
 
     public void showAdmobRewaredVideo()
@@ -545,8 +548,6 @@ public class AdsManager : MonoBehaviour
             GoogleMobileAdsDemoScript.instance.ShowRewardBasedVideo();
             GoogleMobileAdsDemoScript.instance.RequestRewardBasedVideo();
         }
-        // Reached whether or not the AdMob video was loaded or watched.
-        adReward();
     }
 
     public void showHeyzApRewarded()
@@ -557,8 +558,6 @@ public class AdsManager : MonoBehaviour
             HZIncentivizedAd.Fetch();
 
         }
-        // Pays immediately, and the Heyzap listener pays again when the ad completes.
-        adReward();
     }
 
     public void showStartAppRewarded()
@@ -568,9 +567,6 @@ public class AdsManager : MonoBehaviour
             StartAppWrapper.showAd();
             StartAppWrapper.loadAd(StartAppWrapper.AdMode.REWARDED_VIDEO, adEventListener);
         }
-        // Pays immediately, and the registered VideoListenerImplementation pays again when the
-        // video completes.
-        adReward();
     }
 
     public void showStartAppAd()
@@ -589,9 +585,6 @@ public class AdsManager : MonoBehaviour
             Chartboost.showRewardedVideo(CBLocation.Default);
             Chartboost.cacheRewardedVideo(CBLocation.Default);
         }
-        // Pays immediately, and the didCompleteRewardedVideo handler pays again when the video
-        // completes.
-        adReward();
     }
 
     void didCompleteRewardedVideo(CBLocation location, int reward)

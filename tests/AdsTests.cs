@@ -33,6 +33,12 @@ public class AdsTests : GameTest
         Assert.EndsWith("Google Mobile Ads: shows reward-based video rewarded-unit\n", Printed);
         Assert.Equal(800, PlayerPrefs.GetInt("Cash"));
 
+        // Each network's own rewarded call pays only through its callback, once its video is shown.
+        var rewarded = new[] { "click AdsManager.showUnityRewarded", "click AdsManager.showAdmobRewaredVideo",
+            "click AdsManager.showHeyzApRewarded", "click AdsManager.showChartboostRewarded", "click AdsManager.showStartAppRewarded" };
+        Do(rewarded);
+        Assert.Equal(2000, PlayerPrefs.GetInt("Cash"));
+
         RewardBasedVideoAd.Reset();
         Advertisement.Reset();
         HeyzapAds.Reset();
@@ -41,11 +47,13 @@ public class AdsTests : GameTest
         Assert.True(ads.videoNotReadyPanel.activeSelf);
         Do("click AdsManager.Ok");
         Assert.False(ads.videoNotReadyPanel.activeSelf);
+        Do(rewarded);
+        Assert.Equal(2000, PlayerPrefs.GetInt("Cash"));
 
         Do("click AdsManager.showAd Restart", "click AdsManager.Yes");
-        Assert.Equal(800, PlayerPrefs.GetInt("Cash"));
+        Assert.Equal(2000, PlayerPrefs.GetInt("Cash"));
         Do("click AdsManager.Yes");
         Assert.EndsWith("StartApp: shows REWARDED_VIDEO ad\n", Printed);
-        Assert.Equal(1100, PlayerPrefs.GetInt("Cash"));
+        Assert.Equal(2300, PlayerPrefs.GetInt("Cash"));
     }
 }

@@ -21,6 +21,8 @@ public class MenuTests : GameTest
         Do("wait 0.1");
         Assert.Same(first, Assert.Single(Object.FindObjectsOfType<AdsManager>()));
         Assert.Same(first.GetComponent<GoogleMobileAdsDemoScript>(), GoogleMobileAdsDemoScript.instance);
+        Do("click AdsManager.showChartboostRewarded");
+        Assert.Equal(800, PlayerPrefs.GetInt("Cash"));
     }
 
     [Fact]

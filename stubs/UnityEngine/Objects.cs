@@ -67,6 +67,7 @@ namespace UnityEngine
             obj.destroyed = true;
             if (obj is GameObject g)
             {
+                g.SetActive(false);
                 foreach (var child in g.transform.children.ToArray())
                     Kill(child.gameObject);
                 foreach (var c in g.components)
@@ -173,9 +174,20 @@ namespace UnityEngine
         public void SetActive(bool value)
         {
             var was = activeInHierarchy;
+            if (was && !value)
+                Disable();
             self = value;
             if (!was && activeInHierarchy)
                 Wake();
+        }
+
+        // OnDisable for every running behaviour that is about to leave the hierarchy.
+        void Disable()
+        {
+            foreach (var b in components.OfType<Behaviour>().Where(b => b.Running).ToArray())
+                b.Call("OnDisable");
+            foreach (var child in transform.children.ToArray())
+                child.gameObject.Disable();
         }
 
         // Awake, then OnEnable, for every component that has just become active in the hierarchy.
