@@ -314,9 +314,9 @@ public class GameManager : MonoBehaviour
         HorseShootBtn.SetActive(true);
         RobotJumpBtn.SetActive(false);
         MovetoWayPoint.playerindex = 2;
-        // The horse also counts as transformer_Car. On Resume it gets CarCanvas back, not the
-        // joystick HUD.
-        transformer_Car = true;
+        // The horse rides with the joystick, so Resume gives it the joystick and HUD back, not
+        // CarCanvas.
+        transformer_Car = false;
     }
     public void TransformIntoRobot()    // horse transform into robot
     {
@@ -331,6 +331,7 @@ public class GameManager : MonoBehaviour
         Quaternion tempRotation = Player[2].transform.rotation;
         Player[1].SetActive(false);
         Player[2].SetActive(false);
+        CarCamera.SetActive(false);
         isHorse = false;
         Player[0].SetActive(true);
         // Enemies switch back to chasing the robot.
@@ -374,6 +375,7 @@ public class GameManager : MonoBehaviour
             if(transformer_Car == true)
             {
                 CarCanvas.SetActive(true);
+                Hud.SetActive(true);
             }
             else if(transformer_Car == false)
             {

@@ -102,7 +102,7 @@ public class LevelTests : GameTest
         Assert.Equal(new Vector3(3, 0, 3), game.Player[0].transform.position);
         Assert.Equal(turned, game.Player[0].transform.rotation);
         Assert.True(game.RobotShootBtn.activeSelf && game.RobotJumpBtn.activeSelf && game.RobotToCar.gameObject.activeSelf);
-        Assert.False(game.HorseShootBtn.activeSelf || game.HorseToRobot.gameObject.activeSelf);
+        Assert.False(game.HorseShootBtn.activeSelf || game.HorseToRobot.gameObject.activeSelf || game.CarCamera.activeSelf);
         Assert.Equal(0, MovetoWayPoint.playerindex);
         Assert.Equal(1, PlayerPrefs.GetInt("Robot"));
     }
@@ -121,6 +121,11 @@ public class LevelTests : GameTest
         Assert.False(game.Panels[2].activeSelf);
         Assert.True(game.Hud.activeSelf);
         Assert.NotEqual(frozen, game.Timer.text);
+        Do("click GameManager.TransformIntoCar", "click GameManager.BtnAction Pause", "click GameManager.BtnAction Resume");
+        Assert.True(game.Hud.activeSelf && game.CarCanvas.activeSelf);
+        Do("click GameManager.TransformIntoHorse", "click GameManager.BtnAction Pause", "click GameManager.BtnAction Resume");
+        Assert.True(game.Hud.activeSelf && game.canvesJoystic.activeSelf);
+        Assert.False(game.CarCanvas.activeSelf);
 
         Do("click GameManager.BtnAction Next");
         Assert.True(game.Panels[5].activeSelf);
