@@ -26,7 +26,8 @@ public class CollisionController : MonoBehaviour
 
         Debug.Log("MiniGun Collideer ");
 
-        if (c.gameObject.tag == "Player" || c.gameObject.tag == "Beam")
+        // The agent is switched off at the first hit, so a dying enemy takes no second hit.
+        if ((c.gameObject.tag == "Player" || c.gameObject.tag == "Beam") && gameObject.GetComponent<NavMeshAgent>().enabled)
         {
             Debug.Log("MiniGun Collideer after condetion ");
             // Only the first entry of explosion is ever spawned.
