@@ -8,7 +8,7 @@ public class csPrefebMake : MonoBehaviour
 	
 	void Start () 
 	{
-		_MakePrefeb = Instantiate(MakePrefeb,transform.position,Quaternion.identity) as Transform;
+		_MakePrefeb = Instantiate(MakePrefeb,transform.position,Quaternion.identity);
 		_MakePrefeb.transform.parent = transform;
 	}
 
@@ -28,7 +28,7 @@ public class csPrefebMake : MonoBehaviour
         {
             // Unity's overloaded bool is false once the object is destroyed, so a new instance is
             // spawned on the next frame.
-            _MakePrefeb = Instantiate(MakePrefeb, transform.position, Quaternion.identity) as Transform;
+            _MakePrefeb = Instantiate(MakePrefeb, transform.position, Quaternion.identity);
             _MakePrefeb.transform.parent = transform;
         }
 	}
