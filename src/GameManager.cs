@@ -268,12 +268,12 @@ public class GameManager : MonoBehaviour
         CarToHorse.gameObject.SetActive(true);
         HorseToRobot.gameObject.SetActive(false);
         canvesJoystic.SetActive(false);
-        Vector3 tempPOsition = Player[0].transform.position;
+        Vector3 tempPosition = Player[0].transform.position;
         Quaternion tempRotation = Player[0].transform.rotation;
         Player[0].SetActive(false);
         CarCamera.SetActive(true);
         Player[1].SetActive(true);
-        Player[1].transform.position = tempPOsition;
+        Player[1].transform.position = tempPosition;
         Player[1].transform.rotation = tempRotation;
         CarCanvas.SetActive(true);
         RobotShootBtn.SetActive(false);
@@ -296,7 +296,7 @@ public class GameManager : MonoBehaviour
         CarToHorse.gameObject.SetActive(false);
         HorseToRobot.gameObject.SetActive(true);
         canvesJoystic.SetActive(true);
-        Vector3 tempPOsition = Player[1].transform.position;
+        Vector3 tempPosition = Player[1].transform.position;
         Quaternion tempRotation = Player[1].transform.rotation;
         // Position and rotation come from the car, Player[1]. The horse can only be reached from
         // the car.
@@ -305,7 +305,7 @@ public class GameManager : MonoBehaviour
         Player[1].SetActive(false);
         isHorse = true;
         Player[2].SetActive(true);
-        Player[2].transform.position = tempPOsition;
+        Player[2].transform.position = tempPosition;
         Player[2].transform.rotation = tempRotation;
         CarCanvas.SetActive(false);
         RobotCanvas.SetActive(true);
@@ -327,7 +327,7 @@ public class GameManager : MonoBehaviour
         RobotToCar.gameObject.SetActive(true);
 
         HorseToRobot.gameObject.SetActive(false);
-        Vector3 tempPOsition = Player[2].transform.position;
+        Vector3 tempPosition = Player[2].transform.position;
         Quaternion tempRotation = Player[2].transform.rotation;
         Player[1].SetActive(false);
         Player[2].SetActive(false);
@@ -337,7 +337,7 @@ public class GameManager : MonoBehaviour
         // Enemies switch back to chasing the robot.
         MovetoWayPoint.playerindex = 0;
 
-        Player[0].transform.position = tempPOsition;
+        Player[0].transform.position = tempPosition;
         Player[0].transform.rotation = tempRotation;
         RobotCanvas.SetActive(true);
         CarCanvas.SetActive(false);
