@@ -423,8 +423,7 @@ public class AdsManager : MonoBehaviour
             }
             else if (Advertisement.IsReady(placementID))
             {
-                // Only this Unity path passes HandleShowResult. The reward is paid only when the
-                // result is Finished.
+                // HandleShowResult pays the reward only when the result is Finished.
                 Advertisement.Show(placementID, new ShowOptions { resultCallback = HandleShowResult });
                 Advertisement.Initialize(UnityGameID, false);
             }
